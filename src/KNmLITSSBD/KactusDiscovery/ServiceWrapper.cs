@@ -1,0 +1,22 @@
+using System;
+using System.ServiceModel;
+
+namespace KactusDiscovery
+{
+    /// <summary>
+    /// Abre el canal WCF (net.tcp) con el Servidor de aplicaciones.
+    /// </summary>
+    public class ServiceWrapper<T>
+    {
+        public T Channel { get; private set; }
+
+        /// <param name="valueA">Servidor de aplicaciones.</param>
+        /// <param name="valueB">Puerto del Servidor de aplicaciones.</param>
+        public ServiceWrapper(String valueA, String valueB)
+        {
+            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
+                                                              new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name));
+            Channel = factory.CreateChannel();
+        }
+    }
+}
