@@ -28,6 +28,17 @@ namespace KNmLITSSBD.Tests
             return servidor;
         }
 
+        /// <summary>
+        /// Conecta con el usuario, cierra el servidor y lo vuelve a abrir en el mismo puerto: la sesion queda perdida.
+        /// </summary>
+        static ServiceHost PerderSesion(int puerto, String usuario, out KNmLITSS servidor)
+        {
+            ServiceHost host = Program.Abrir(puerto);
+            servidor = Conectar(puerto, usuario);
+            host.Close();
+            return Program.Abrir(puerto);
+        }
+
         [Fact]
         public void ProgramLoginAceptaElUsuarioYRechazaElVacio()
         {
@@ -135,10 +146,8 @@ namespace KNmLITSSBD.Tests
         [Fact]
         public void SesionPerdidaSeReconectaConLosDatosDelLogin()
         {
-            ServiceHost host = Program.Abrir(18734);
-            KNmLITSS servidor = Conectar(18734, "ana");
-            host.Close();
-            host = Program.Abrir(18734);
+            KNmLITSS servidor;
+            ServiceHost host = PerderSesion(18734, "ana", out servidor);
             try
             {
                 object pDataOUT;
@@ -152,10 +161,8 @@ namespace KNmLITSSBD.Tests
         [Fact]
         public void SesionPerdidaConLoginRechazadoTerminaEnCOMException()
         {
-            ServiceHost host = Program.Abrir(18736);
-            KNmLITSS servidor = Conectar(18736, "");
-            host.Close();
-            host = Program.Abrir(18736);
+            KNmLITSS servidor;
+            ServiceHost host = PerderSesion(18736, "", out servidor);
             try
             {
                 object pDataOUT;
