@@ -7,7 +7,7 @@ namespace KNmLITSSBD
     [Guid("FC681AC8-A1D9-481E-94EA-AB8BD8E1A720")]
     public interface IKNmLITSS
     {
-        void Set_Appserver(String valueA, String valueB);
+        void Set_Appserver(String pStServidor, String pStPuerto);
 
         
 	    int  ProgramLogin( object p_data_in,out object p_data_out,out string  p_txtError);

@@ -20,8 +20,8 @@ namespace KNmLITSSBD
 
         object g_data_in, g_data_out;
         String g_Txterror;
-        String g_valueA;
-        String g_valueB;
+        String g_Servidor;
+        String g_Puerto;
         #region Constructor
         public KNmLITSS()
         {
@@ -30,18 +30,18 @@ namespace KNmLITSSBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_Servidor, g_Puerto);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
             }
         }
 
-        public void Set_Appserver(String valueA, String valueB)
+        public void Set_Appserver(String pStServidor, String pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<ServiceReference.IKactusService>(valueA, valueB).Channel;
+            g_Servidor = pStServidor;
+            g_Puerto = pStPuerto;
+            com = new ServiceWrapper<ServiceReference.IKactusService>(pStServidor, pStPuerto).Channel;
 
         }
 

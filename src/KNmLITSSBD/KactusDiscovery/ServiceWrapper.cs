@@ -10,12 +10,12 @@ namespace KactusDiscovery
     {
         public T Channel { get; private set; }
 
-        /// <param name="valueA">Servidor de aplicaciones.</param>
-        /// <param name="valueB">Puerto del Servidor de aplicaciones.</param>
-        public ServiceWrapper(String valueA, String valueB)
+        /// <param name="pStServidor">Servidor de aplicaciones.</param>
+        /// <param name="pStPuerto">Puerto del Servidor de aplicaciones.</param>
+        public ServiceWrapper(String pStServidor, String pStPuerto)
         {
             ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
-                                                              new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name));
+                                                              new EndpointAddress("net.tcp://" + pStServidor + ":" + pStPuerto + "/" + typeof(T).Name));
             Channel = factory.CreateChannel();
         }
     }
