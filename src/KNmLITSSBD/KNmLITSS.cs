@@ -359,9 +359,7 @@ namespace KNmLITSSBD
 
             try
             {
-                DateTime cDato;
-                cDato = com.BuscarFechaServidor();
-                return cDato;
+                return com.BuscarFechaServidor();
             }
             catch (FaultException ex)
             {
@@ -443,9 +441,7 @@ namespace KNmLITSSBD
             try
             {
                 System.Object[] xData = (System.Object[])pDataIN;
-                int x = com.GenerarRMT(xData);
-
-                return x;
+                return com.GenerarRMT(xData);
             }
             catch (FaultException ex)
             {
